@@ -8,8 +8,7 @@ using System.Security.Principal;
 using System.Data;
 using System.Data.Common;
 using System.Reflection;
-using ADFolderUtil;
-using ADFolderStore;
+using static ADFolder.ADFolderStore;
 using ADFolder;
 
 namespace ADFolder
@@ -299,21 +298,21 @@ namespace ADFolder
                 _DomainInfo = new DomainInfo();
 
                 ColConfDefine configDefs = new ColConfDefine(exeName);
-                // Only LimitedDatetime and OKTest run the job. The other statuses print a message
+                // Only TRIAL and PERMIT run the job. The other statuses print a message
                 // and return their own exit code without touching the store.
                 switch (configDefs.lisenceStatus)
                 {
-                    case LisenceStatusEnum.Err:
+                    case ADFolderUtil.LisenceStatusEnum.IREGAL:
                         Console.WriteLine(Properties.Resources.ErrMsg設定異常);
                         return (Int32.Parse(Properties.Resources.RetCode設定異常));
-                    case LisenceStatusEnum.OverDatetime:
+                    case ADFolderUtil.LisenceStatusEnum.EXPIRE:
                         Console.WriteLine(Properties.Resources.ErrMsg試用期限切れ);
                         return (Int32.Parse(Properties.Resources.RetCode試用期限切れ));
-                    case LisenceStatusEnum.UnUsed:
+                    case ADFolderUtil.LisenceStatusEnum.UNDEF:
                         Console.WriteLine(Properties.Resources.ErrMsg設定未定義);
                         return (Int32.Parse(Properties.Resources.RetCode設定未定義));
-                    case LisenceStatusEnum.LimitedDatetime:
-                    case LisenceStatusEnum.OKTest:
+                    case ADFolderUtil.LisenceStatusEnum.TRIAL:
+                    case ADFolderUtil.LisenceStatusEnum.PERMIT:
                         Console.WriteLine("*** DropStore処理");
                         // The steps return true or throw, so bSuccess can fall to false only
                         // through a step that returns false. Any thrown dataEnumException skips
@@ -425,10 +424,10 @@ namespace ADFolder
 
             try
             {
-                dbf = DbProviderFactories.GetFactory(AccountsStore.providerInvariantName);
+                dbf = DbProviderFactories.GetFactory(ADFolderStore.providerInvariantName);
                 using (DbConnection dbConn = dbf.CreateConnection())
                 {
-                    dbConn.ConnectionString = AccountsStore.ConnectionString;
+                    dbConn.ConnectionString = ADFolderStore.ConnectionString;
                     dbConn.Open();
                     using (DbTransaction dbTran = dbConn.BeginTransaction())
                     {
@@ -514,17 +513,17 @@ namespace ADFolder
 
             try
             {
-                dbf = DbProviderFactories.GetFactory(SharesStore.providerInvariantName);
+                dbf = DbProviderFactories.GetFactory(ADFolderStore.providerInvariantName);
                 using (DbConnection dbConn = dbf.CreateConnection())
                 {
-                    dbConn.ConnectionString = SharesStore.ConnectionString;
+                    dbConn.ConnectionString = ADFolderStore.ConnectionString;
                     dbConn.Open();
                     using (DbTransaction dbTran = dbConn.BeginTransaction())
                     {
-                        SharesStore.InsertScript(ref Script, ref ParamCount);
+                        SharesStore.InsertScript(out Script, out ParamCount);
                         DbCommand dbcmdSharesIns = getParamdDbCommand(dbConn, dbTran, Script, ParamCount);
 
-                        ShareAclStore.InsertScript(ref Script, ref ParamCount);
+                        ShareAclStore.InsertScript(out Script, out ParamCount);
                         DbCommand dbcmdShareAclIns = getParamdDbCommand(dbConn, dbTran, Script, ParamCount);
 
                         // //////////////////////////////////////////////////
@@ -584,17 +583,17 @@ namespace ADFolder
 
             try
             {
-                dbf = DbProviderFactories.GetFactory(FoldersStore.providerInvariantName);
+                dbf = DbProviderFactories.GetFactory(ADFolderStore.providerInvariantName);
                 using (DbConnection dbConn = dbf.CreateConnection())
                 {
-                    dbConn.ConnectionString = FoldersStore.ConnectionString;
+                    dbConn.ConnectionString = ADFolderStore.ConnectionString;
                     dbConn.Open();
                     using (DbTransaction dbTran = dbConn.BeginTransaction())
                     {
-                        FoldersStore.InsertScript(ref Script, ref ParamCount);
+                        FoldersStore.InsertScript(out Script, out ParamCount);
                         DbCommand dbcmdFoldersIns = getParamdDbCommand(dbConn, dbTran, Script, ParamCount);
 
-                        FolderAclStore.InsertScript(ref Script, ref ParamCount);
+                        FolderAclStore.InsertScript(out Script, out ParamCount);
                         DbCommand dbcmdFolderAclIns = getParamdDbCommand(dbConn, dbTran, Script, ParamCount);
 
                         // //////////////////////////////////////////////////
@@ -660,14 +659,14 @@ namespace ADFolder
 
             try
             {
-                dbf = DbProviderFactories.GetFactory(AccountsStore.providerInvariantName);
+                dbf = DbProviderFactories.GetFactory(ADFolderStore.providerInvariantName);
                 using (DbConnection dbConn = dbf.CreateConnection())
                 {
-                    dbConn.ConnectionString = AccountsStore.ConnectionString;
+                    dbConn.ConnectionString = ADFolderStore.ConnectionString;
                     dbConn.Open();
                     using (DbTransaction dbTran = dbConn.BeginTransaction())
                     {
-                        AccountsStore.InsertScript(ref Script, ref ParamCount);
+                        AccountsStore.InsertScript(out Script, out ParamCount);
                         DbCommand dbcmdAccountsIns = getParamdDbCommand(dbConn, dbTran, Script, ParamCount);
 
                         // //////////////////////////////////////////////////
@@ -719,18 +718,18 @@ namespace ADFolder
 
             try
             {
-                dbf = DbProviderFactories.GetFactory(MembersStore.providerInvariantName);
+                dbf = DbProviderFactories.GetFactory(ADFolderStore.providerInvariantName);
                 using (DbConnection dbConn = dbf.CreateConnection())
                 {
-                    dbConn.ConnectionString = MembersStore.ConnectionString;
+                    dbConn.ConnectionString = ADFolderStore.ConnectionString;
                     dbConn.Open();
                     using (DbTransaction dbTran = dbConn.BeginTransaction())
                     {
                         colParentSIDs = new ArrayList();
-                        MembersStore.InsertScript(ref Script, ref ParamCount);
+                        MembersStore.InsertScript(out Script, out ParamCount);
                         DbCommand dbcmdMembersIns = getParamdDbCommand(dbConn, dbTran, Script, ParamCount);
 
-                        AccountsStore.SelectSimpleScript(ref Script, ref ParamCount);
+                        AccountsStore.SelectSimpleScript(out Script, out ParamCount);
                         DbCommand dbcmdAccountsSel = getParamdDbCommand(dbConn, dbTran, Script, ParamCount);
 
                         DbDataReader dbdr = null;
@@ -850,17 +849,17 @@ namespace ADFolder
 
             try
             {
-                dbf = DbProviderFactories.GetFactory(AccountsStore.providerInvariantName);
+                dbf = DbProviderFactories.GetFactory(ADFolderStore.providerInvariantName);
                 using (DbConnection dbConn = dbf.CreateConnection())
                 {
-                    dbConn.ConnectionString = AccountsStore.ConnectionString;
+                    dbConn.ConnectionString = ADFolderStore.ConnectionString;
                     dbConn.Open();
                     using (DbTransaction dbTran = dbConn.BeginTransaction())
                     {
-                        AccountsStore.InsertScript(ref Script, ref ParamCount);
+                        AccountsStore.InsertScript(out Script, out ParamCount);
                         DbCommand dbcmdAccountsIns = getParamdDbCommand(dbConn, dbTran, Script, ParamCount);
 
-                        AccountsStore.SelectUnKnownScript(ref Script, ref ParamCount);
+                        AccountsStore.SelectUnKnownScript(out Script, out ParamCount);
                         DbCommand dbcmdUnkAccountsSel = getParamdDbCommand(dbConn, dbTran, Script, ParamCount);
 
                         DbDataReader dbdr = null;
@@ -952,14 +951,14 @@ namespace ADFolder
 
             try
             {
-                dbf = DbProviderFactories.GetFactory(MembersStore.providerInvariantName);
+                dbf = DbProviderFactories.GetFactory(ADFolderStore.providerInvariantName);
                 using (DbConnection dbConn = dbf.CreateConnection())
                 {
-                    dbConn.ConnectionString = MembersStore.ConnectionString;
+                    dbConn.ConnectionString = ADFolderStore.ConnectionString;
                     dbConn.Open();
                     using (DbTransaction dbTran = dbConn.BeginTransaction())
                     {
-                        MembersStore.InsertEveryScript(ref Script, ref ParamCount);
+                        MembersStore.InsertEveryScript(out Script, out ParamCount);
                         DbCommand dbcmdMembersEveryIns = getParamdDbCommand(dbConn, dbTran, Script, ParamCount);
 
                         try
@@ -1005,18 +1004,18 @@ namespace ADFolder
 
             try
             {
-                dbf = DbProviderFactories.GetFactory(BelongsStore.providerInvariantName);
+                dbf = DbProviderFactories.GetFactory(ADFolderStore.providerInvariantName);
                 using (DbConnection dbConn = dbf.CreateConnection())
                 {
-                    dbConn.ConnectionString = BelongsStore.ConnectionString;
+                    dbConn.ConnectionString = ADFolderStore.ConnectionString;
                     dbConn.Open();
                     using (DbTransaction dbTran = dbConn.BeginTransaction())
                     {
                         i = 0;
-                        BelongsStore.InsertScript(ref Script, ref ParamCount);
+                        BelongsStore.InsertScript(out Script, out ParamCount);
                         DbCommand dbcmdBelongsIns = getParamdDbCommand(dbConn, dbTran, Script, ParamCount);
 
-                        BelongsStore.InsertRccScript(ref Script, ref ParamCount);
+                        BelongsStore.InsertRccScript(out Script, out ParamCount);
                         DbCommand dbcmdBelongsRccIns = getParamdDbCommand(dbConn, dbTran, Script, ParamCount);
 
                         try
@@ -1068,19 +1067,19 @@ namespace ADFolder
 
             try
             {
-                dbf = DbProviderFactories.GetFactory(MergeAclStore.providerInvariantName);
+                dbf = DbProviderFactories.GetFactory(ADFolderStore.providerInvariantName);
                 using (DbConnection dbConn = dbf.CreateConnection())
                 {
-                    dbConn.ConnectionString = MembersStore.ConnectionString;
+                    dbConn.ConnectionString = ADFolderStore.ConnectionString;
                     dbConn.Open();
 
                     DataCnt = 0;
                     using (DbTransaction dbTran = dbConn.BeginTransaction())
                     {
-                        MergeAclStore.SelectBaseScript(ref Script, ref ParamCount);
+                        MergeAclStore.SelectBaseScript(out Script, out ParamCount);
                         DbCommand dbcmdMergeAclCursSel = getParamdDbCommand(dbConn, dbTran, Script, ParamCount);
 
-                        MergeAclStore.InsertScript(ref Script, ref ParamCount);
+                        MergeAclStore.InsertScript(out Script, out ParamCount);
                         DbCommand dbcmdMergeAclIns = getParamdDbCommand(dbConn, dbTran, Script, ParamCount);
 
                         DbDataReader dbdrMergeAcl = null;
@@ -1134,10 +1133,10 @@ namespace ADFolder
                     // there keeps the direct-account merge that was already committed.
                     using (DbTransaction dbTran = dbConn.BeginTransaction())
                     {
-                        MergeBelongAclStore.SelectBaseScript(ref Script, ref ParamCount);
+                        MergeBelongAclStore.SelectBaseScript(out Script, out ParamCount);
                         DbCommand dbcmdMergeBelongAclCursSel = getParamdDbCommand(dbConn, dbTran, Script, ParamCount);
 
-                        MergeBelongAclStore.InsertScript(ref Script, ref ParamCount);
+                        MergeBelongAclStore.InsertScript(out Script, out ParamCount);
                         DbCommand dbcmdMergeBelongAclIns = getParamdDbCommand(dbConn, dbTran, Script, ParamCount);
 
                         DbDataReader dbdrMergeBelongAcl = null;
@@ -1210,35 +1209,35 @@ namespace ADFolder
 
             try
             {
-                dbf = DbProviderFactories.GetFactory(AccountsStore.providerInvariantName);
+                dbf = DbProviderFactories.GetFactory(ADFolderStore.providerInvariantName);
                 using (DbConnection dbConn = dbf.CreateConnection())
                 {
-                    dbConn.ConnectionString = AccountsStore.ConnectionString;
+                    dbConn.ConnectionString = ADFolderStore.ConnectionString;
                     dbConn.Open();
                     using (DbTransaction dbTran = dbConn.BeginTransaction())
                     {
-                        AccountsStore.SelectSimpleScript(ref Script, ref ParamCount);
+                        AccountsStore.SelectSimpleScript(out Script, out ParamCount);
                         DbCommand dbcmdAccountsCursSel = getParamdDbCommand(dbConn, dbTran, Script, ParamCount);
 
                         // //////////////////////////////
-                        ShareComplexAclStore.SelectBaseScript(ref Script, ref ParamCount);
+                        ShareComplexAclStore.SelectBaseScript(out Script, out ParamCount);
                         DbCommand dbcmdShareComplexAclCursSel = getParamdDbCommand(dbConn, dbTran, Script, ParamCount);
 
-                        ShareComplexAclStore.InsertScript(ref Script, ref ParamCount);
+                        ShareComplexAclStore.InsertScript(out Script, out ParamCount);
                         DbCommand dbcmdShareComplexAclIns = getParamdDbCommand(dbConn, dbTran, Script, ParamCount);
 
 
-                        FolderComplexAclStore.SelectBaseScript(ref Script, ref ParamCount);
+                        FolderComplexAclStore.SelectBaseScript(out Script, out ParamCount);
                         DbCommand dbcmdFolderComplexAclCursSel = getParamdDbCommand(dbConn, dbTran, Script, ParamCount);
 
-                        FolderComplexAclStore.InsertScript(ref Script, ref ParamCount);
+                        FolderComplexAclStore.InsertScript(out Script, out ParamCount);
                         DbCommand dbcmdFolderComplexAclIns = getParamdDbCommand(dbConn, dbTran, Script, ParamCount);
 
 
-                        MergeComplexAclStore.SelectBaseScript(ref Script, ref ParamCount);
+                        MergeComplexAclStore.SelectBaseScript(out Script, out ParamCount);
                         DbCommand dbcmdMergeComplexAclCursSel = getParamdDbCommand(dbConn, dbTran, Script, ParamCount);
 
-                        MergeComplexAclStore.InsertScript(ref Script, ref ParamCount);
+                        MergeComplexAclStore.InsertScript(out Script, out ParamCount);
                         DbCommand dbcmdMergeComplexAclIns = getParamdDbCommand(dbConn, dbTran, Script, ParamCount);
 
                         // //////////////////////////////

@@ -1,7 +1,6 @@
 using System;
 using System.Data.Common;
-using ADFolderStore;
-using ADFolderUtil;
+using static ADFolder.ADFolderStore;
 
 namespace ADFolder
 {
@@ -15,14 +14,14 @@ namespace ADFolder
 			: base(sAccountPath, bExpand, bCompax, sFilter, iDispCount)
 		{
 		}
-		public override string sSql
+		internal override string sSql
 		{
 			get
 			{
 				return StoreTreeView.AccountFolderAclTop(this._bExpand, this._bCompax);
 			}
 		}
-		public override string sNodeKey
+		internal override string sNodeKey
 		{
 			get
 			{
@@ -46,7 +45,7 @@ namespace ADFolder
 							getDr("AceType"),
 							getDr("AccessMask"),
 							getDr("AceFlags"),
-							ADFolderUtil.ADFolderUtil.sDomainName.Equals(getDr("GroupExp")) ? ADFolderUtil.ADFolderUtil.sDomainName : getDr("GroupDomain"),
+							ADFolderUtil.sDomainName.Equals(getDr("GroupExp")) ? ADFolderUtil.sDomainName : getDr("GroupDomain"),
 							getDr("GroupExp"),
 							getDr("GroupName"));
 					}
@@ -61,7 +60,7 @@ namespace ADFolder
 				}
 			}
 		}
-		public override string sCaption
+		internal override string sCaption
 		{
 			get
 			{
@@ -71,32 +70,32 @@ namespace ADFolder
 					{
 						return string.Format(System.Globalization.CultureInfo.CurrentCulture, "{0} : {1}",
 							getDr("FolderPath"),
-							ADFolderUtil.ADFolderUtil.cnvComplexAcls(getDr("ComplexAcls")));
+							ADFolderUtil.cnvComplexAcls(getDr("ComplexAcls")));
 					}
 					else
 					{
 						return string.Format(System.Globalization.CultureInfo.CurrentCulture, "{0} : {1}{2}",
 							getDr("FolderPath"),
-							ADFolderUtil.ADFolderUtil.cnvAclCacls(getDr("AceType"), getDr("AccessMask"), getDr("AceFlags")),
-							getDr("GroupDomain") + "\\" + getDr("GroupExp") + "\\" + getDr("GroupSID") != getDr("AccountDomain") + "\\" + getDr("AccountExp") + "\\" + getDr("AccountSID") ? " [" + (ADFolderUtil.ADFolderUtil.sDomainName.Equals(getDr("GroupExp")) ? ADFolderUtil.ADFolderUtil.sDomainName : getDr("GroupDomain")) + "\\" + getDr("GroupName") + "]" : "");
+							ADFolderUtil.cnvAclCacls(getDr("AceType"), getDr("AccessMask"), getDr("AceFlags")),
+							getDr("GroupDomain") + "\\" + getDr("GroupExp") + "\\" + getDr("GroupSID") != getDr("AccountDomain") + "\\" + getDr("AccountExp") + "\\" + getDr("AccountSID") ? " [" + (ADFolderUtil.sDomainName.Equals(getDr("GroupExp")) ? ADFolderUtil.sDomainName : getDr("GroupDomain")) + "\\" + getDr("GroupName") + "]" : "");
 					}
 				}
 				else
 				{
 					return string.Format(System.Globalization.CultureInfo.CurrentCulture, "{0} : {1}",
 						getDr("FolderPath"),
-						ADFolderUtil.ADFolderUtil.cnvAclCacls(getDr("AceType"), getDr("AccessMask"), getDr("AceFlags")));
+						ADFolderUtil.cnvAclCacls(getDr("AceType"), getDr("AccessMask"), getDr("AceFlags")));
 				}
 			}
 		}
-		public override string[] sIconNames
+		internal override string[] sIconNames
 		{
 			get
 			{
 				return new string[] { "FolderClose", "FolderOpen" };
 			}
 		}
-		public override bool bSubTree
+		internal override bool bSubTree
 		{
 			get
 			{

@@ -1,7 +1,6 @@
 using System;
 using System.Data.Common;
-using ADFolderStore;
-using ADFolderUtil;
+using static ADFolder.ADFolderStore;
 
 namespace ADFolder
 {
@@ -15,14 +14,14 @@ namespace ADFolder
 			: base(sAccountPath, bExpand, bCompax, sFilter, iDispCount)
 		{
 		}
-		public override string sSql
+		internal override string sSql
 		{
 			get
 			{
 				return StoreTreeView.AccountMergeAclTop(this._bExpand, this._bCompax);
 			}
 		}
-		public override string sNodeKey
+		internal override string sNodeKey
 		{
 			get
 			{
@@ -44,10 +43,10 @@ namespace ADFolder
 							getDr("AceType"),
 							getDr("AccessMask"),
 							getDr("AceFlags"),
-							ADFolderUtil.ADFolderUtil.sDomainName.Equals(getDr("FGroupExp")) ? ADFolderUtil.ADFolderUtil.sDomainName : getDr("FGroupDomain"),
+							ADFolderUtil.sDomainName.Equals(getDr("FGroupExp")) ? ADFolderUtil.sDomainName : getDr("FGroupDomain"),
 							getDr("FGroupExp"),
 							getDr("FGroupName"),
-							ADFolderUtil.ADFolderUtil.sDomainName.Equals(getDr("SGroupExp")) ? ADFolderUtil.ADFolderUtil.sDomainName : getDr("SGroupDomain"),
+							ADFolderUtil.sDomainName.Equals(getDr("SGroupExp")) ? ADFolderUtil.sDomainName : getDr("SGroupDomain"),
 							getDr("SGroupExp"),
 							getDr("SGroupName"));
 					}
@@ -62,7 +61,7 @@ namespace ADFolder
 				}
 			}
 		}
-		public override string sCaption
+		internal override string sCaption
 		{
 			get
 			{
@@ -72,33 +71,33 @@ namespace ADFolder
 					{
 						return string.Format(System.Globalization.CultureInfo.CurrentCulture, "{0} : {1}",
 							getDr("FolderPath"),
-							ADFolderUtil.ADFolderUtil.cnvComplexAcls(getDr("ComplexAcls")));
+							ADFolderUtil.cnvComplexAcls(getDr("ComplexAcls")));
 					}
 					else
 					{
 						return string.Format(System.Globalization.CultureInfo.CurrentCulture, "{0} : {1}{2}{3}",
 							getDr("FolderPath"),
-							ADFolderUtil.ADFolderUtil.cnvAclCacls(getDr("AceType"), getDr("AccessMask"), getDr("AceFlags")),
-							getDr("FGroupDomain") + "\\" + getDr("FGroupExp") + "\\" + getDr("FGroupSID") != getDr("AccountDomain") + "\\" + getDr("AccountExp") + "\\" + getDr("AccountSID") ? " f[" + (ADFolderUtil.ADFolderUtil.sDomainName.Equals(getDr("FGroupExp")) ? ADFolderUtil.ADFolderUtil.sDomainName : getDr("FGroupDomain")) + "\\" + getDr("FGroupName") + "]" : "",
-							getDr("SGroupDomain") + "\\" + getDr("SGroupExp") + "\\" + getDr("SGroupSID") != getDr("AccountDomain") + "\\" + getDr("AccountExp") + "\\" + getDr("AccountSID") ? " s[" + (ADFolderUtil.ADFolderUtil.sDomainName.Equals(getDr("SGroupExp")) ? ADFolderUtil.ADFolderUtil.sDomainName : getDr("SGroupDomain")) + "\\" + getDr("SGroupName") + "]" : "");
+							ADFolderUtil.cnvAclCacls(getDr("AceType"), getDr("AccessMask"), getDr("AceFlags")),
+							getDr("FGroupDomain") + "\\" + getDr("FGroupExp") + "\\" + getDr("FGroupSID") != getDr("AccountDomain") + "\\" + getDr("AccountExp") + "\\" + getDr("AccountSID") ? " f[" + (ADFolderUtil.sDomainName.Equals(getDr("FGroupExp")) ? ADFolderUtil.sDomainName : getDr("FGroupDomain")) + "\\" + getDr("FGroupName") + "]" : "",
+							getDr("SGroupDomain") + "\\" + getDr("SGroupExp") + "\\" + getDr("SGroupSID") != getDr("AccountDomain") + "\\" + getDr("AccountExp") + "\\" + getDr("AccountSID") ? " s[" + (ADFolderUtil.sDomainName.Equals(getDr("SGroupExp")) ? ADFolderUtil.sDomainName : getDr("SGroupDomain")) + "\\" + getDr("SGroupName") + "]" : "");
 					}
 				}
 				else
 				{
 					return string.Format(System.Globalization.CultureInfo.CurrentCulture, "{0} : {1}",
 						getDr("FolderPath"),
-						ADFolderUtil.ADFolderUtil.cnvAclCacls(getDr("AceType"), getDr("AccessMask"), getDr("AceFlags")));
+						ADFolderUtil.cnvAclCacls(getDr("AceType"), getDr("AccessMask"), getDr("AceFlags")));
 				}
 			}
 		}
-		public override string[] sIconNames
+		internal override string[] sIconNames
 		{
 			get
 			{
 				return new string[] { "FolderClose", "FolderOpen" };
 			}
 		}
-		public override bool bSubTree
+		internal override bool bSubTree
 		{
 			get
 			{

@@ -3,8 +3,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Data.Common;
 using System.IO;
-using ADFolderStore;
-using ADFolderUtil;
+using static ADFolder.ADFolderStore;
 
 namespace ADFolder
 {
@@ -41,10 +40,10 @@ namespace ADFolder
 		}
 		public void outCsv(SaveFileDialog fDialog)
 		{
-			DbProviderFactory factory = DbProviderFactories.GetFactory(ADFolderStore.ADFolderStore.providerInvariantName);
+			DbProviderFactory factory = DbProviderFactories.GetFactory(ADFolderStore.providerInvariantName);
 			using (DbConnection conn = factory.CreateConnection())
 			{
-				conn.ConnectionString = ADFolderStore.ADFolderStore.ConnectionString;
+				conn.ConnectionString = ADFolderStore.ConnectionString;
 				conn.Open();
 				DbCommand cmd = conn.CreateCommand(); 
 
@@ -144,16 +143,16 @@ namespace ADFolder
 											sCsv = sCsv + ",\"" + fixAccountName(dr[i].ToString()) + "\"";
 											break;
 										case (2) :
-											sCsv = sCsv + ",\"" + ADFolderUtil.ADFolderUtil.cnvSubAclCaclsType(dr[i].ToString()) + "\"";
+											sCsv = sCsv + ",\"" + ADFolderUtil.cnvSubAclCaclsType(dr[i].ToString()) + "\"";
 											break;
 										case (3) :
-											sCsv = sCsv + ",\"" + ADFolderUtil.ADFolderUtil.cnvSubAclCaclsMask(dr[i].ToString()) + "\"";
+											sCsv = sCsv + ",\"" + ADFolderUtil.cnvSubAclCaclsMask(dr[i].ToString()) + "\"";
 											break;
 										case (4) :
-											sCsv = sCsv + ",\"" + ADFolderUtil.ADFolderUtil.cnvSubAclCaclsFlags(dr[i].ToString()) + "\"";
+											sCsv = sCsv + ",\"" + ADFolderUtil.cnvSubAclCaclsFlags(dr[i].ToString()) + "\"";
 											break;
 										case (5) :
-											sCsv = sCsv + ",\"" + ADFolderUtil.ADFolderUtil.cnvComplexAcls(dr[i].ToString()) + "\"";
+											sCsv = sCsv + ",\"" + ADFolderUtil.cnvComplexAcls(dr[i].ToString()) + "\"";
 											break;
 										default : 
 											sCsv = sCsv + ",\"" + dr[i].ToString() + "\"";
@@ -219,7 +218,7 @@ namespace ADFolder
 			{
 				return sAccount[0] + "\\" + (string.IsNullOrEmpty(sAccount[3]) ? sAccount[2] : sAccount[3]);
 			}
-			else if (sAccount[1].Equals(ADFolderUtil.ADFolderUtil.sDomainName))
+			else if (sAccount[1].Equals(ADFolderUtil.sDomainName))
 			{
 				return sAccount[1] + "\\" + (string.IsNullOrEmpty(sAccount[3]) ? sAccount[2] : sAccount[3]);
 			}

@@ -125,14 +125,14 @@ namespace ADFolder
 
             // The purchase links show for every status except the full product, including the
             // trial.
-            if (ADFolderUtil.LisenceStatusEnum.LIC_PRODUCT_VERSION != status)
+            if (ADFolderUtil.LisenceStatusEnum.PERMIT != status)
             {
                 linkFolder.Visible = true;
                 linkAccount.Visible = true;
             }
 
 			// 体験版、正式ライセンス以外は解析を行わない
-            if (ADFolderUtil.LisenceStatusEnum.LIC_INVALID != status)
+            if (ADFolderUtil.LisenceStatusEnum.IREGAL != status)
             {
                 dispInit();
             }

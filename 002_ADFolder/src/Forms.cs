@@ -741,8 +741,8 @@ SELECT * FROM {12};
 			this.Text = ADFolderUtil.cvsFormHeader(this.Text, LisenceStat);
 
 			switch (LisenceStat) {
-			case ADFolderUtil.LisenceStatusEnum.lsExpired:
-			case ADFolderUtil.LisenceStatusEnum.lsExpireDate:
+			case ADFolderUtil.LisenceStatusEnum.IREGAL:
+			case ADFolderUtil.LisenceStatusEnum.EXPIRE:
 				this.buttonExec.Enabled = false;
 				this.buttonSave.Enabled = false;
 				break;
@@ -850,8 +850,8 @@ SELECT * FROM {12};
 
 				Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
 				// CheckVal is replaced with a value built from today's date only when checkFileVal
-				// reports lsNotSet. Later saves keep it.
-				if (ADFolderUtil.checkFileVal(config.AppSettings.Settings["CheckVal"].Value) == ADFolderUtil.LisenceStatusEnum.lsNotSet)
+				// reports UNDEF. Later saves keep it.
+				if (ADFolderUtil.checkFileVal(config.AppSettings.Settings["CheckVal"].Value) == ADFolderUtil.LisenceStatusEnum.UNDEF)
 				{
 					config.AppSettings.Settings["CheckVal"].Value = ADFolderUtil.cnvNewChkStr(DateTime.Now.ToShortDateString());
 				}

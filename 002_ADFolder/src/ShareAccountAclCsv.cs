@@ -1,7 +1,6 @@
 using System.Windows.Forms;
-using ADFolderStore;
+using static ADFolder.ADFolderStore;
 using System.Data.Common;
-using ADFolderUtil;
 
 namespace ADFolder
 {
