@@ -114,9 +114,9 @@ namespace ADFolder
             {
                 svr = cnvLocal2Machine(svr);
                 // The joined list always starts with a tab, so any match sits at index 1 or later;
-                // the name is searched without surrounding tabs, so a name found anywhere inside
-                // the list maps to the domain name.
-                if (dcServers != null && 0 < ("\t" + string.Join("\t",dcServers)+ "\t").IndexOf(svr))
+                // as in isDC the name is searched with a tab on each side, so only a whole entry
+                // maps to the domain name.
+                if (dcServers != null && 0 < ("\t" + string.Join("\t",dcServers)+ "\t").IndexOf("\t" + svr + "\t"))
                 {
                     svr = domainName;
                 }
@@ -327,7 +327,7 @@ namespace ADFolder
                             // the result is upper-cased. For example "\\srv\data\a\b" becomes
                             // "\\SRV\DATA". Several configured paths on the same share then yield
                             // one key, so each share is enumerated only once.
-                            string shares = System.Text.RegularExpressions.Regex.Replace(conf.pathName, @"(?<SHARE>\\\\.+\\[^\\]+)\\*.*", "${SHARE}").ToUpper();
+                            string shares = System.Text.RegularExpressions.Regex.Replace(conf.pathName, @"(?<SHARE>\\\\[^\\]+\\[^\\]+)\\*.*", "${SHARE}").ToUpper();
                             // excludeShare is a tab-separated list of keys already handled.
                             // Wrapping both sides in tabs keeps "\\SRV\DATA" from matching
                             // "\\SRV\DATA2".

@@ -158,6 +158,13 @@ namespace ADFolder
                     }
                     dr.Close();
                 }
+                catch (DbException ex)
+                {
+                    // A query that cannot run (no tables yet, say) is reported as MyException,
+                    // which the form shows as a message.
+                    if (null != dr) { if (!dr.IsClosed) { dr.Close(); } }
+                    throw new MyException("データファイルが参照できません。", ex);
+                }
                 catch
                 {
                     // Closes the reader when reading fails partway, then rethrows the original
@@ -167,7 +174,7 @@ namespace ADFolder
                 }
                 finally
                 {
-                    dr.Dispose();
+                    if (null != dr) { dr.Dispose(); }
                     dr = null;
                     sqlDbCmd.Dispose();
                     sqlDbCmd = null;

@@ -59,6 +59,8 @@ namespace ADFolder
 
         public static Boolean inits()
         {
+            // 保持しているデータを破棄し、次の参照で現在のデータを読み直す
+            _sDomainName = null;
             return true;
         }
 
