@@ -113,10 +113,9 @@ namespace ADFolder
             public string cnvDc2Domain(string svr)
             {
                 svr = cnvLocal2Machine(svr);
-                // The joined list always starts with a tab, so any match sits at index 1 or later;
-                // as in isDC the name is searched with a tab on each side, so only a whole entry
+                // As in isDC the name is searched with a tab on each side, so only a whole entry
                 // maps to the domain name.
-                if (dcServers != null && 0 < ("\t" + string.Join("\t",dcServers)+ "\t").IndexOf("\t" + svr + "\t"))
+                if (dcServers != null && 0 <= ("\t" + string.Join("\t",dcServers)+ "\t").IndexOf("\t" + svr + "\t"))
                 {
                     svr = domainName;
                 }
