@@ -99,26 +99,17 @@ namespace ADFolder.Tests
             string script;
             int paramCount;
             maker(out script, out paramCount);
-            DbProviderFactory factory = DbProviderFactories.GetFactory(ADFolderStore.providerInvariantName);
-            using (DbConnection conn = factory.CreateConnection())
-            {
-                conn.ConnectionString = ADFolderStore.ConnectionString;
-                conn.Open();
-                DbCommand cmd = conn.CreateCommand();
-                cmd.CommandText = script;
-                for (int i = 0; i < paramCount; i++)
-                {
-                    DbParameter p = cmd.CreateParameter();
-                    p.ParameterName = "p" + (i + 1);
-                    p.Value = (object)values[i] ?? DBNull.Value;
-                    cmd.Parameters.Add(p);
-                }
-                return cmd.ExecuteNonQuery();
-            }
+            return (int)Run(script, cmd => cmd.ExecuteNonQuery(), values);
         }
 
         /// <summary>1つの値を返す SQL を実行する (検証用)</summary>
         public static object Scalar(string sql)
+        {
+            return Run(sql, cmd => cmd.ExecuteScalar());
+        }
+
+        // 値を p1, p2, ... に結び付けて SQL を実行する
+        private static object Run(string sql, Func<DbCommand, object> execute, params string[] values)
         {
             DbProviderFactory factory = DbProviderFactories.GetFactory(ADFolderStore.providerInvariantName);
             using (DbConnection conn = factory.CreateConnection())
@@ -127,7 +118,14 @@ namespace ADFolder.Tests
                 conn.Open();
                 DbCommand cmd = conn.CreateCommand();
                 cmd.CommandText = sql;
-                return cmd.ExecuteScalar();
+                for (int i = 0; i < values.Length; i++)
+                {
+                    DbParameter p = cmd.CreateParameter();
+                    p.ParameterName = "p" + (i + 1);
+                    p.Value = (object)values[i] ?? DBNull.Value;
+                    cmd.Parameters.Add(p);
+                }
+                return execute(cmd);
             }
         }
     }

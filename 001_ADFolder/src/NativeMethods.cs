@@ -329,24 +329,22 @@ namespace ADFolder
         //*****************************************************
         public static ArrayList _NetGroupEnum(string server)
         {
-            ArrayList rows = new ArrayList();
-            IntPtr resume = IntPtr.Zero;
-            int st;
-            do
-            {
-                IntPtr buf;
-                int cnt, total;
-                st = NetGroupEnum(server, 1, out buf, MAX_PREFERRED_LENGTH, out cnt, out total, ref resume);
-                if (st != NERR_Success && st != ERROR_MORE_DATA) throw new Win32Exception(st);
-                addGroupRows(rows, server, "Group", toArray<GROUP_INFO_1>(buf, cnt));
-            } while (st == ERROR_MORE_DATA);
-            return rows;
+            return enumGroups(NetGroupEnum, server, "Group");
         }
 
         //*****************************************************
         // _NetLocalGroupEnum
         //*****************************************************
         public static ArrayList _NetLocalGroupEnum(string server)
+        {
+            return enumGroups(NetLocalGroupEnum, server, "LocalGroup");
+        }
+
+        // NetGroupEnum と NetLocalGroupEnum は同じ引数の形 (レベル 1 は名前とコメント)
+        private delegate int GroupEnumFunc(string servername, int level, out IntPtr bufptr, int prefmaxlen,
+            out int entriesread, out int totalentries, ref IntPtr resume_handle);
+
+        private static ArrayList enumGroups(GroupEnumFunc groupEnum, string server, string accountClass)
         {
             ArrayList rows = new ArrayList();
             IntPtr resume = IntPtr.Zero;
@@ -355,9 +353,9 @@ namespace ADFolder
             {
                 IntPtr buf;
                 int cnt, total;
-                st = NetLocalGroupEnum(server, 1, out buf, MAX_PREFERRED_LENGTH, out cnt, out total, ref resume);
+                st = groupEnum(server, 1, out buf, MAX_PREFERRED_LENGTH, out cnt, out total, ref resume);
                 if (st != NERR_Success && st != ERROR_MORE_DATA) throw new Win32Exception(st);
-                addGroupRows(rows, server, "LocalGroup", toArray<GROUP_INFO_1>(buf, cnt));
+                addGroupRows(rows, server, accountClass, toArray<GROUP_INFO_1>(buf, cnt));
             } while (st == ERROR_MORE_DATA);
             return rows;
         }
