@@ -28,7 +28,6 @@ namespace ADFolder
         private const int NERR_UserNotFound = 2221;
         private const int NERR_DCNotFound = 2453;
         private const int MAX_PREFERRED_LENGTH = -1;
-        private const int LG_INCLUDE_INDIRECT = 1;
         private const uint SV_TYPE_DOMAIN_CTRL = 0x08;
         private const uint SV_TYPE_DOMAIN_BAKCTRL = 0x10;
         private const uint DS_DOMAIN_IN_FOREST = 0x01;
@@ -233,19 +232,17 @@ namespace ADFolder
         // _NetServerEnum
         //*****************************************************
         // ドメインの DC (PDC/BDC) 名 (大文字)。NetServerEnum の servername は予約 (NULL) のため server は使わない。
+        // resume_handle も予約で進まないため呼び出しは 1 回 (ERROR_MORE_DATA でも読めた分を返す)
         public static string[] _NetServerEnum(string server, string domain)
         {
             ArrayList names = new ArrayList();
-            int resume = 0, st;
-            do
-            {
-                IntPtr buf;
-                int cnt, total;
-                st = NetServerEnum(null, 100, out buf, MAX_PREFERRED_LENGTH, out cnt, out total,
-                        SV_TYPE_DOMAIN_CTRL | SV_TYPE_DOMAIN_BAKCTRL, domain, ref resume);
-                if (st != NERR_Success && st != ERROR_MORE_DATA) throw new Win32Exception(st);
-                foreach (SERVER_INFO_100 si in toArray<SERVER_INFO_100>(buf, cnt)) names.Add(si.name.ToUpper());
-            } while (st == ERROR_MORE_DATA);
+            int resume = 0;
+            IntPtr buf;
+            int cnt, total;
+            int st = NetServerEnum(null, 100, out buf, MAX_PREFERRED_LENGTH, out cnt, out total,
+                    SV_TYPE_DOMAIN_CTRL | SV_TYPE_DOMAIN_BAKCTRL, domain, ref resume);
+            if (st != NERR_Success && st != ERROR_MORE_DATA) throw new Win32Exception(st);
+            foreach (SERVER_INFO_100 si in toArray<SERVER_INFO_100>(buf, cnt)) names.Add(si.name.ToUpper());
             return (string[])names.ToArray(typeof(string));
         }
 
@@ -413,6 +410,7 @@ namespace ADFolder
         //*****************************************************
         // _NetUserGetLocalGroups
         //*****************************************************
+        // 直接所属するローカルグループのみ (入れ子は Members から subCalcBelongs が求める)
         public static ArrayList _NetUserGetLocalGroups(string server, string accountExp, string accountSID)
         {
             ArrayList rows = new ArrayList();
@@ -422,7 +420,7 @@ namespace ADFolder
             IntPtr buf;
             int cnt, total;
             int st = NetUserGetLocalGroups(server, domain.Length == 0 ? name : domain + "\\" + name, 0,
-                        LG_INCLUDE_INDIRECT, out buf, MAX_PREFERRED_LENGTH, out cnt, out total);
+                        0, out buf, MAX_PREFERRED_LENGTH, out cnt, out total);
             if (isNotFound(st)) return rows;
             if (st != NERR_Success) throw new Win32Exception(st);
             foreach (NAME_INFO_0 gi in toArray<NAME_INFO_0>(buf, cnt))
@@ -497,7 +495,8 @@ namespace ADFolder
         //*****************************************************
         // _GetDomainGroupMembers
         //*****************************************************
-        // ドメインアカウント (sids) の所属グループを LDAP の memberOf から取得
+        // ドメインアカウント (sids) の所属グループを LDAP の memberOf と primaryGroupID から取得
+        // (プライマリグループ (ユーザは Domain Users) は memberOf に載らない)
         public static ArrayList _GetDomainGroupMembers(string dc, string baseDn, ArrayList sids)
         {
             ArrayList rows = new ArrayList();
@@ -507,10 +506,17 @@ namespace ADFolder
                 foreach (string sid in sids)
                 {
                     string memberExp = null;
-                    using (DirectorySearcher ds = new DirectorySearcher(root, "(objectSid=" + sid + ")", new string[] { "memberOf" }))
+                    using (DirectorySearcher ds = new DirectorySearcher(root, "(objectSid=" + sid + ")", new string[] { "memberOf", "primaryGroupID" }))
                     {
                         SearchResult sr = ds.FindOne();
                         if (sr == null) continue;
+                        if (sr.Properties["primaryGroupID"].Count > 0)
+                        {
+                            // プライマリグループの SID は自分の SID の末尾 (RID) を primaryGroupID に替えたもの
+                            string gsid = sid.Substring(0, sid.LastIndexOf('-') + 1) + sr.Properties["primaryGroupID"][0];
+                            memberExp = cnvSid2DAcInfo(dc, sid)[0];
+                            rows.Add(new string[] { cnvSid2DAcInfo(dc, gsid)[0], gsid, memberExp, sid });
+                        }
                         foreach (string dn in sr.Properties["memberOf"])
                         {
                             string[] g = (string[])groups[dn];

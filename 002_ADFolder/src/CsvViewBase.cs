@@ -3,7 +3,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Data.Common;
 using System.IO;
-using static ADFolder.ADFolderStore;
 
 namespace ADFolder
 {

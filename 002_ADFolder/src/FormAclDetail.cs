@@ -33,9 +33,6 @@ namespace ADFolder
 			1, 2, 4, 8, 16, 32, 64, 128, 256,
 			65536, 131072, 262144, 524288, 1048576 };
 
-		// 表示中のチェック変更を許す
-		private bool bSetting;
-
 		#endregion
 
 		#region コンストラクタ
@@ -72,7 +69,6 @@ namespace ADFolder
 			this.textAccessMask.Text = ADFolderUtil.cnvSubAclCaclsMask(sAccessMask);
 
 			ulong ulAccessMask = ulong.Parse(sAccessMask, CultureInfo.InvariantCulture);
-			this.bSetting = true;
 			this.checkedListRights.Items.Clear();
 			foreach (ulong ulBit in aulRightBits)
 			{
@@ -80,21 +76,11 @@ namespace ADFolder
 					ADFolderUtil.cnvSubAclCaclsMask(ulBit.ToString(CultureInfo.InvariantCulture)),
 					0 != (ulAccessMask & ulBit));
 			}
-			this.bSetting = false;
 		}
 
 		#endregion
 
 		#region イベントプロシージャ
-
-		private void checkedListRights_ItemCheck(object sender, System.Windows.Forms.ItemCheckEventArgs e)
-		{
-			// 表示専用：利用者のクリックではチェックを変えない
-			if (!this.bSetting)
-			{
-				e.NewValue = e.CurrentValue;
-			}
-		}
 
 		private void buttonQuit_Click(object sender, System.EventArgs e)
 		{
@@ -234,7 +220,6 @@ namespace ADFolder
 			this.checkedListRights.Name = "checkedListRights";
 			this.checkedListRights.Size = new System.Drawing.Size(280, 240);
 			this.checkedListRights.TabIndex = 10;
-			this.checkedListRights.ItemCheck += new System.Windows.Forms.ItemCheckEventHandler(this.checkedListRights_ItemCheck);
 			// 
 			// buttonQuit
 			// 

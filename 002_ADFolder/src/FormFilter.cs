@@ -67,18 +67,15 @@ namespace ADFolder
 			}
 
 			FormMainForm owner = this.Owner as FormMainForm;
-			if (owner != null)
+			if ("1".Equals(this.sTabIndex))
 			{
-				if ("1".Equals(this.sTabIndex))
-				{
-					owner.SAFilter = this.textFilter.Text;
-					owner.SADispCount = this.textDispCount.Text;
-				}
-				else
-				{
-					owner.SFFilter = this.textFilter.Text;
-					owner.SFDispCount = this.textDispCount.Text;
-				}
+				owner.SAFilter = this.textFilter.Text;
+				owner.SADispCount = this.textDispCount.Text;
+			}
+			else
+			{
+				owner.SFFilter = this.textFilter.Text;
+				owner.SFDispCount = this.textDispCount.Text;
 			}
 
 			this.DialogResult = System.Windows.Forms.DialogResult.OK;
