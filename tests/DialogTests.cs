@@ -28,7 +28,7 @@ namespace ADFolder.Tests
             form.GetType().GetMethod(handler, Any).Invoke(form, new object[] { null, e ?? EventArgs.Empty });
 
         /// <summary>
-        /// act を実行する間、200ms ごとのタイマーで、開いているメッセージボックスの本文を記録して閉じ、
+        /// act を実行する間、200ms ごとのタイマーで、開いているメッセージボックスの本文を記録して閉じ (Q には「はい」)、
         /// なければ開いているモーダルダイアログに steps を1つずつ順に行う。steps が尽きても約2秒残る
         /// ダイアログは "残った: 題名" と記録して閉じる (Xvfb で止まらないように)。記録を返す。
         /// Mono の MessageBox はモーダルな MessageBox+MessageBoxForm で、本文は msgbox_text に持つ。
@@ -47,7 +47,7 @@ namespace ADFolder.Tests
                     {
                         FieldInfo text = f.GetType().GetField("msgbox_text", Any);
                         shown.Add(text == null ? f.Text : (string)text.GetValue(f));
-                        f.DialogResult = DialogResult.OK;
+                        f.DialogResult = DialogResult.Yes;
                         return;
                     }
                     dialog = f.Modal && f.Visible ? f : dialog;
@@ -252,6 +252,42 @@ namespace ADFolder.Tests
                 Assert.Equal(data + @"\", saved["DataPath"]);
                 Assert.Equal(ADFolderUtil.LisenceStatusEnum.TRIAL, ADFolderUtil.checkFileVal(saved["CheckVal"]));
             });
+        }
+
+        [Fact]
+        public void V10_CollectNowHandsTheAdminPasswordOnStandardInput()
+        {
+            // ADEnums.exe を、受け取った引数と標準入力の1行を表示して 1 で終わる代役に置き換える
+            string exe = typeof(FormSetting).Assembly.Location;
+            string collector = Path.Combine(Path.GetDirectoryName(exe), "ADEnums.exe");
+            File.Move(collector, collector + ".keep");
+            try
+            {
+                File.WriteAllText(collector, "#!/bin/bash\necho \"args: $*\"\nread -r -t 5 line\necho \"stdin: $line\"\nexit 1\n");
+                System.Diagnostics.Process.Start("chmod", "+x " + collector).WaitForExit();
+                KeepingConfig(() =>
+                {
+                    using (FormSetting form = new FormSetting())
+                    {
+                        form.Show();
+                        Application.DoEvents();
+                        Get<TextBox>(form, "textFolderPath").Text = @"\\SRV\data";
+                        Click(form, "buttonAdd");
+                        Get<TextBox>(form, "textDataPath").Text = Path.GetTempPath();
+                        form.GetType().GetField("bExtendFlg", Any).SetValue(form, true);   // Alt+Ctrl+Shift を押したまま
+                        List<string> shown = Drive(() => Click(form, "buttonExec"),
+                            d => { d.Controls.OfType<TextBox>().Single().Text = "admin"; d.DialogResult = DialogResult.OK; },
+                            d => { d.Controls.OfType<TextBox>().Single().Text = "S3cret"; d.DialogResult = DialogResult.OK; });
+                        Assert.Equal(2, shown.Count);
+                        Assert.Contains("[ExitCode 1]\nargs: " + exe + " admin\nstdin: S3cret\n", shown[1]);
+                    }
+                });
+            }
+            finally
+            {
+                File.Delete(collector);
+                File.Move(collector + ".keep", collector);
+            }
         }
 
         [Fact]

@@ -144,6 +144,15 @@ namespace ADFolder.Tests
             Assert.Contains(@"SRV\alice [Alice Smith] : 読み取りと実行 このフォルダ f[SRV\Staff] s[SRV\Staff]", Texts(expanded.Nodes));
             TreeView compact = Load(new MergeAccountAclTop(data, true, true, null, 0));
             Assert.Equal(new[] { @"SRV\alice [Alice Smith] : 変更", @"SRV\bob : 特殊(&H1F00E9)", @"SRV\Team : 読み取りと実行" }, Texts(compact.Nodes));
+
+            // ドメインのアカウント自身の権限: 鍵はアカウントのドメイン、f[] s[] は付かない
+            InsertDomainAccount();
+            string carol = "S-1-5-21-9-1100";
+            TestData.Insert(ADFolderStore.MergeBelongAclStore.InsertScript, "SRV", "data", data, "DOM", "DOM", carol,
+                "DOM", "DOM", carol, "DOM", "DOM", carol, "0", "2032127", "3", DateTime.Now.ToString());
+            TreeNode own = Node(Load(new MergeAccountAclTop(data, true, false, null, 0)).Nodes, @"DOM\carol");
+            Assert.Equal(@"DOM\carol : フルコントロール このフォルダ サブフォルダ ファイル", own.Text);
+            Assert.Equal(@"DOM\DOM\" + carol, Key(own));
         }
 
         [Fact]

@@ -172,7 +172,8 @@ namespace ADFolder
         private class ColConfDefine
         {
             public ADFolderUtil.LisenceStatusEnum lisenceStatus;
-            public ConfigDefine[] configDefs;
+            // Empty, not null, when SearchCount is 0, so the steps loop over no entries.
+            public ConfigDefine[] configDefs = new ConfigDefine[0];
             public ColConfDefine(string exeName)
             {
                 try
@@ -276,10 +277,11 @@ namespace ADFolder
         static void Main(String[] args)
         {
             // Optional positional arguments are the config executable, the admin user and the
-            // admin password. Any one left out is null.
+            // admin password. Any one left out is null, except the password after an admin user:
+            // it is then read as one line from standard input, as ADFolder.exe hands it on.
             string exeName = (args.Length < 1) ? null : args[0];
             string adminID = (args.Length < 2) ? null : args[1];
-            string adminPassword = (args.Length < 3) ? null : args[2];
+            string adminPassword = (args.Length < 3) ? ((args.Length < 2) ? null : Console.In.ReadLine()) : args[2];
             Environment.Exit(execDataEnums(exeName, adminID, adminPassword));
         }
 
@@ -463,7 +465,7 @@ namespace ADFolder
                     }
                 }
             }
-            catch (DataException exp)
+            catch (Exception exp)
             {
                 throw new dataEnumException(Int32.Parse(Properties.Resources.RetCodeStoreアクセスエラー),
                     Properties.Resources.ErrMsgStoreアクセスエラー, exp);
@@ -1425,7 +1427,11 @@ namespace ADFolder
                             dbcmdAccountsCursSel.Dispose();
                             dbcmdAccountsCursSel = null;
 
-                            dbdrComplexAcl.Dispose();
+                            // With no accounts the loop never opens a complex reader.
+                            if (dbdrComplexAcl != null)
+                            {
+                                dbdrComplexAcl.Dispose();
+                            }
                             dbdrComplexAcl = null;
                             dbcmdShareComplexAclCursSel.Dispose();
                             dbcmdShareComplexAclCursSel = null;
@@ -1797,6 +1803,8 @@ namespace ADFolder
                         {sDomAcc[0], sDomAcc[1], sDomAcc[2], AccountType, name, comment, null, null, null, System.DateTime.Now.ToString() });
                     }
                 }
+                results.Dispose();
+                query.Dispose();
             }
             return arrWin32ClassAccounts;
         }

@@ -94,16 +94,18 @@ namespace ADFolder
 					}
 				}
 
+				System.IO.Stream newStream = null;
+				System.IO.StreamWriter sw = null;
 				try
 				{
 					this.dr = cmd.ExecuteReader();
-					System.IO.Stream newStream = fDialog.OpenFile();
+					newStream = fDialog.OpenFile();
 					// If the dialog yields no stream, nothing is written and the reader stays open
 					// until the finally block disposes it.
 					if (newStream != null)
 					{
 						string enc = Properties.Settings.Default.CsvEncoding;
-						System.IO.StreamWriter sw = new System.IO.StreamWriter(newStream, System.Text.Encoding.GetEncoding(enc));
+						sw = new System.IO.StreamWriter(newStream, System.Text.Encoding.GetEncoding(enc));
 						sw.WriteLine(sHeader);
 						while (dr.Read())
 						{
@@ -190,6 +192,15 @@ namespace ADFolder
 				}
 				finally
 				{
+					// A failure partway still closes the file, with what was written so far.
+					if (sw != null)
+					{
+						sw.Dispose();
+					}
+					if (newStream != null)
+					{
+						newStream.Dispose();
+					}
 					if (dr != null)
 					{
 						dr.Dispose();

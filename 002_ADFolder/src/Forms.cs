@@ -632,14 +632,18 @@ namespace ADFolder
 			}
 			Process p1 = new System.Diagnostics.Process();
 			p1.StartInfo.FileName = tmpADEnumsPath + "ADEnums.exe";
-			// Credentials are empty strings unless Alt+Ctrl+Shift was held on the button, so the
-			// collector always receives three arguments.
-			p1.StartInfo.Arguments = string.Format("{0} {1} {2}", quoteArg(Assembly.GetExecutingAssembly().Location), quoteArg(stAdmin), quoteArg(stAdminPass)); 
+			// Credentials are empty strings unless Alt+Ctrl+Shift was held on the button. The
+			// collector receives the config and the AdminID as arguments; the password goes to its
+			// standard input, so it never shows on the command line.
+			p1.StartInfo.Arguments = string.Format("{0} {1}", quoteArg(Assembly.GetExecutingAssembly().Location), quoteArg(stAdmin)); 
 			p1.StartInfo.UseShellExecute = false;
+			p1.StartInfo.RedirectStandardInput = true;
 			p1.StartInfo.RedirectStandardOutput = true;
 			p1.StartInfo.CreateNoWindow=true; 
 
 			p1.Start(); 
+			p1.StandardInput.WriteLine(stAdminPass);
+			p1.StandardInput.Close();
 			// Standard output is read to the end before WaitForExit, so a full output pipe cannot
 			// leave both processes waiting on each other.
 			string sMessage = p1.StandardOutput.ReadToEnd();
@@ -711,8 +715,10 @@ SELECT * FROM {12};
 				// Output is drained before waiting, for the same reason as the collector.
 				p2.StandardOutput.ReadToEnd();
 				p2.WaitForExit();
+				p2.Dispose();
 				ADFolderWinUtil.MsgBox("Iデータ取得が終了しました。\n" + dtStart + " ～ " + DateTime.Now);
 			}
+			p1.Dispose();
 
 			this.Cursor = Cursors.Default;
 

@@ -1502,9 +1502,7 @@ namespace ADFolder
                              + " WHERE ( mc.[FolderPath] = $ ) ORDER BY ac.[DomainType], ac.[AccountDomain], ac.[AccountClass] Desc, " + scriptCmd_UCase + "( ac.[AccountName] )"
                              ;
                     } else {
-                        // The AccountDomain output is filled from ShareServer, while ordering and
-                        // the account join use mb.AccountDomain.
-                        return "SELECT mb.[ShareServer] AccountDomain, mb.[AccountExp] AccountExp, mb.[AccountSID] AccountSID, ac.[AccountName] AccountName "
+                        return "SELECT mb.[AccountDomain] AccountDomain, mb.[AccountExp] AccountExp, mb.[AccountSID] AccountSID, ac.[AccountName] AccountName "
                              + " , mb.[AceType] AceType, mb.[AccessMask] AccessMask, mb.[AceFlags] AceFlags "
                              + " , mb.[SGroupDomain] SGroupDomain, mb.[SGroupExp] SGroupExp, mb.[SGroupSID] SGroupSID, sgc.[AccountName] SGroupName "
                              + " , mb.[FGroupDomain] FGroupDomain, mb.[FGroupExp] FGroupExp, mb.[FGroupSID] FGroupSID, fgc.[AccountName] FGroupName "
