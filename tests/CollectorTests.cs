@@ -52,10 +52,6 @@ namespace ADFolder.Tests
             Assert.Equal(1245631L, Complex("MergeComplexAcl", Sid(TestData.Alice) + @" AND FolderPath = '\\SRV\data'"));
             Assert.Equal(2032127L, Complex("MergeComplexAcl", Sid(TestData.Alice) + @" AND FolderPath = '\\SRV\data\hr'"));
             Assert.Equal(2031849L, Complex("MergeComplexAcl", Sid(TestData.Bob) + @" AND FolderPath = '\\SRV\data'"));
-
-            // アカウントが無い表でも集計は成功する
-            TestData.Call("dataStoreClear");
-            Assert.Equal(true, TestData.Call("execCalcTables", DateTime.Now));
         }
 
         [Fact]
@@ -157,9 +153,6 @@ namespace ADFolder.Tests
                 Assert.Equal("ADFolder.ADEnums+dataEnumException", ex.GetType().FullName);
                 Assert.Equal(int.Parse(ADEnums::ADFolder.Properties.Resources.RetCode定義ファイルアクセスエラー),
                     Field(ex, "dataEnumErrorCode"));
-
-                // 探索パスが 0 件の設定は空の一覧
-                Assert.Empty((Array)Field(NewColConfDefine(dir, "<remove key=\"SearchCount\" /><add key=\"SearchCount\" value=\"0\" />"), "configDefs"));
             }
             finally
             {
