@@ -9,7 +9,6 @@ using System.Data;
 using System.Data.Common;
 using System.Reflection;
 using static ADFolder.ADFolderStore;
-using ADFolder;
 
 namespace ADFolder
 {
@@ -198,22 +197,22 @@ namespace ADFolder
                         {
                             throw new Exception();
                         }
-                        string __level;
-                        __level = getProperty(conf, "Level", i);
-                        if (__level == null)
+                        string sLevel;
+                        sLevel = getProperty(conf, "Level", i);
+                        if (sLevel == null)
                         {
                             throw new Exception();
                         }
-                        int _level = Int32.Parse(__level);
+                        int _level = Int32.Parse(sLevel);
                         string _userID;
                         string _Password;
                         _userID = getProperty(conf, "UserID", i);
                         _Password = getProperty(conf, "Password", i);
-                        var conf1 = new ConfigDefine(_pathName, _level, _userID, _Password);
+                        var configDef = new ConfigDefine(_pathName, _level, _userID, _Password);
                         // The array grows by one slot for each entry, so it always holds exactly
                         // the entries read so far.
                         Array.Resize(ref configDefs, i);
-                        configDefs[i - 1] = conf1;
+                        configDefs[i - 1] = configDef;
                     }
                 }
                 catch (Exception exp)
@@ -237,7 +236,7 @@ namespace ADFolder
         }
 
         //*****************************************************
-        // Eception
+        // Exception
         //*****************************************************
         [Serializable()]
         public class dataEnumException : Exception
@@ -360,18 +359,18 @@ namespace ADFolder
                             // maps to that same domain and is not read again.
                             if (string.IsNullOrEmpty(excludeShare) && _DomainInfo.domainName != null)
                             {
-                                string accountDomain = _DomainInfo.domainName;
-                                bSuccess &= enumAccounts(conf, accountDomain, StartDateTime, adminID, adminPassword);
-                                excludeShare = excludeShare + "\t" + accountDomain;
+                                string ownDomain = _DomainInfo.domainName;
+                                bSuccess &= enumAccounts(conf, ownDomain, StartDateTime, adminID, adminPassword);
+                                excludeShare = excludeShare + "\t" + ownDomain;
                                 userID = conf.userID;
                                 password = conf.Password;
                             }
                             string server = System.Text.RegularExpressions.Regex.Replace(conf.pathName, @"\\\\(?<SERVER>[^\\]+)\\.*", "${SERVER}");
-                            string accountDomain1 = _DomainInfo.cnvDc2Domain(server);
-                            if (0 > ("\t" + excludeShare + "\t").IndexOf("\t" + accountDomain1 + "\t"))
+                            string accountDomain = _DomainInfo.cnvDc2Domain(server);
+                            if (0 > ("\t" + excludeShare + "\t").IndexOf("\t" + accountDomain + "\t"))
                             {
-                                bSuccess &= enumAccounts(conf, accountDomain1, StartDateTime, adminID, adminPassword);
-                                excludeShare = excludeShare + "\t" + accountDomain1;
+                                bSuccess &= enumAccounts(conf, accountDomain, StartDateTime, adminID, adminPassword);
+                                excludeShare = excludeShare + "\t" + accountDomain;
                                 // The credentials of the first account source read are kept and
                                 // later passed to enumMembers. If the own domain was read first,
                                 // its entry's credentials win.
@@ -480,16 +479,16 @@ namespace ADFolder
         {
             string sServerName = "";
             int iParamcount = 0;
-            object[] objectArray;
+            object[] oScriptArgs;
             MethodInfo mDropScript;
             string sDDL;
 
-            objectArray = new object[] {sServerName, iParamcount};
+            oScriptArgs = new object[] {sServerName, iParamcount};
             mDropScript = TableStore.GetMethod("DropScript");
             // DropScript is invoked statically with an empty server name and a count of 0. A drop
             // failure is ignored, because the table may not exist yet on a first run. The create
             // that follows must succeed, or the whole reset rolls back.
-            sDDL = (string)mDropScript.Invoke(null, objectArray);
+            sDDL = (string)mDropScript.Invoke(null, oScriptArgs);
             dbcmdDDL.CommandText = sDDL;
             try
             {
@@ -498,7 +497,7 @@ namespace ADFolder
             catch (DbException) {}
 
             MethodInfo mCreateScript = TableStore.GetMethod("CreateScript");
-            sDDL = (string)mCreateScript.Invoke(null, objectArray);
+            sDDL = (string)mCreateScript.Invoke(null, oScriptArgs);
             dbcmdDDL.CommandText = sDDL;
             dbcmdDDL.ExecuteNonQuery();
         }
@@ -745,10 +744,10 @@ namespace ADFolder
                             dbdr = dbcmdAccountsSel.ExecuteReader();
                             while (dbdr.Read())
                             {
-                                AccountDomain = (string)(dbdr["AccountDomain"].ToString());
+                                AccountDomain = dbdr["AccountDomain"].ToString();
                                 ConServer = _DomainInfo.cnvConServer(AccountDomain);
-                                AccountExp = (string)(dbdr["AccountExp"].ToString());
-                                AccountSID = (string)(dbdr["AccountSID"].ToString());
+                                AccountExp = dbdr["AccountExp"].ToString();
+                                AccountSID = dbdr["AccountSID"].ToString();
                                 // Accounts of the machine's own domain are not queried one by one.
                                 // Their SIDs are collected and resolved together by the directory
                                 // query after the loop.
@@ -869,9 +868,9 @@ namespace ADFolder
                             dbdr = dbcmdUnkAccountsSel.ExecuteReader();
                             while (dbdr.Read())
                             {
-                                string AccountDomain = (string)(dbdr["AccountDomain"].ToString());
-                                string AccountExp = (string)(dbdr["AccountExp"].ToString());
-                                string AccountSID = (string)(dbdr["AccountSID"].ToString());
+                                string AccountDomain = dbdr["AccountDomain"].ToString();
+                                string AccountExp = dbdr["AccountExp"].ToString();
+                                string AccountSID = dbdr["AccountSID"].ToString();
                                 string SidType;
                                 // The lookup is tried first against the server named by
                                 // AccountExp, and against the account's domain only if that fails.
@@ -884,21 +883,21 @@ namespace ADFolder
                                 }
                                 else
                                 {
-                                    string ConServer1 = _DomainInfo.cnvConServer(AccountDomain);
-                                    string SidType1;
-                                    string AccountName1 = NativeMethods._LookupAccountSid(ConServer1, AccountSID, out SidType1);
+                                    string DomainConServer = _DomainInfo.cnvConServer(AccountDomain);
+                                    string DomainSidType;
+                                    string DomainAccountName = NativeMethods._LookupAccountSid(DomainConServer, AccountSID, out DomainSidType);
                                     // When both servers return the same name and type, the domain
                                     // server is preferred. The account is then filed under the
                                     // domain instead of the single server.
-                                    if (AccountName.Equals(AccountName1) && SidType.Equals(SidType1))
+                                    if (AccountName.Equals(DomainAccountName) && SidType.Equals(DomainSidType))
                                     {
-                                        ConServer = ConServer1;
+                                        ConServer = DomainConServer;
                                     }
                                 }
                                 if (AccountName != null)
                                 {
-                                    string AccountDomain1;
-                                    AccountDomain1 = _DomainInfo.cnvDc2Domain(ConServer);
+                                    string LookupDomain;
+                                    LookupDomain = _DomainInfo.cnvDc2Domain(ConServer);
                                     // Rows whose AccountExp is the domain name itself are not
                                     // re-registered.
                                     if (!_DomainInfo.isDomain(AccountExp))
@@ -907,7 +906,7 @@ namespace ADFolder
                                         // The entry follows the same ten-field layout as the
                                         // enumerated accounts, with the type fixed to "UnKnown".
                                         colAccountsInfo.Add(new String[]{AccountExp, AccountSID, AccountName, "UnKnown", "", "", null, null, null, System.DateTime.Now.ToString()});
-                                        dbRegAccountPart(dbcmdAccountsIns, AccountDomain1, colAccountsInfo, startDate);
+                                        dbRegAccountPart(dbcmdAccountsIns, LookupDomain, colAccountsInfo, startDate);
                                     }
                                 }
                             }
@@ -1000,8 +999,8 @@ namespace ADFolder
             DbProviderFactory dbf;
             string Script = null;
             int ParamCount = 0;
-            long i;
-            long j;
+            long DataCnt;
+            long AddCnt;
 
             try
             {
@@ -1012,7 +1011,7 @@ namespace ADFolder
                     dbConn.Open();
                     using (DbTransaction dbTran = dbConn.BeginTransaction())
                     {
-                        i = 0;
+                        DataCnt = 0;
                         BelongsStore.InsertScript(out Script, out ParamCount);
                         DbCommand dbcmdBelongsIns = getParamdDbCommand(dbConn, dbTran, Script, ParamCount);
 
@@ -1021,16 +1020,16 @@ namespace ADFolder
 
                         try
                         {
-                            i += dbcmdBelongsIns.ExecuteNonQuery();
+                            DataCnt += dbcmdBelongsIns.ExecuteNonQuery();
                             // Each run of the recursive insert adds one more level of nested group
                             // membership. The loop repeats until a run adds no rows. With group A
                             // in B and B in C, the first insert gives A→B and B→C, the next run
                             // adds A→C, and the third adds 0 rows and ends the loop.
                             do
                             {
-                                j = dbcmdBelongsRccIns.ExecuteNonQuery();
-                                i += j;
-                            } while (0 != j);
+                                AddCnt = dbcmdBelongsRccIns.ExecuteNonQuery();
+                                DataCnt += AddCnt;
+                            } while (0 != AddCnt);
 
                             dbTran.Commit();
                         }
@@ -1095,11 +1094,11 @@ namespace ADFolder
                                 if (0 != iComplexMask)
                                 {
                                     ParamSeq = 0;
-                                    dbcmdMergeAclIns.Parameters[ParamSeq++].Value = (string)(dbdrMergeAcl["ShareServer"].ToString());
-                                    dbcmdMergeAclIns.Parameters[ParamSeq++].Value = (string)(dbdrMergeAcl["ShareName"].ToString());
-                                    dbcmdMergeAclIns.Parameters[ParamSeq++].Value = (string)(dbdrMergeAcl["FolderPath"].ToString());
-                                    dbcmdMergeAclIns.Parameters[ParamSeq++].Value = (string)(dbdrMergeAcl["AccountExp"].ToString());
-                                    dbcmdMergeAclIns.Parameters[ParamSeq++].Value = (string)(dbdrMergeAcl["AccountSID"].ToString());
+                                    dbcmdMergeAclIns.Parameters[ParamSeq++].Value = dbdrMergeAcl["ShareServer"].ToString();
+                                    dbcmdMergeAclIns.Parameters[ParamSeq++].Value = dbdrMergeAcl["ShareName"].ToString();
+                                    dbcmdMergeAclIns.Parameters[ParamSeq++].Value = dbdrMergeAcl["FolderPath"].ToString();
+                                    dbcmdMergeAclIns.Parameters[ParamSeq++].Value = dbdrMergeAcl["AccountExp"].ToString();
+                                    dbcmdMergeAclIns.Parameters[ParamSeq++].Value = dbdrMergeAcl["AccountSID"].ToString();
                                     // The fixed "0" values fill the two fields on either side of
                                     // the combined mask.
                                     dbcmdMergeAclIns.Parameters[ParamSeq++].Value = "0";
@@ -1150,18 +1149,18 @@ namespace ADFolder
                                 if (0 != iComplexMask)
                                 {
                                     ParamSeq = 0;
-                                    dbcmdMergeBelongAclIns.Parameters[ParamSeq++].Value = (string)(dbdrMergeBelongAcl["ShareServer"].ToString());
-                                    dbcmdMergeBelongAclIns.Parameters[ParamSeq++].Value = (string)(dbdrMergeBelongAcl["ShareName"].ToString());
-                                    dbcmdMergeBelongAclIns.Parameters[ParamSeq++].Value = (string)(dbdrMergeBelongAcl["FolderPath"].ToString());
-                                    dbcmdMergeBelongAclIns.Parameters[ParamSeq++].Value = (string)(dbdrMergeBelongAcl["AccountDomain"].ToString());
-                                    dbcmdMergeBelongAclIns.Parameters[ParamSeq++].Value = (string)(dbdrMergeBelongAcl["AccountExp"].ToString());
-                                    dbcmdMergeBelongAclIns.Parameters[ParamSeq++].Value = (string)(dbdrMergeBelongAcl["AccountSID"].ToString());
-                                    dbcmdMergeBelongAclIns.Parameters[ParamSeq++].Value = (string)(dbdrMergeBelongAcl["SGroupDomain"].ToString());
-                                    dbcmdMergeBelongAclIns.Parameters[ParamSeq++].Value = (string)(dbdrMergeBelongAcl["SGroupExp"].ToString());
-                                    dbcmdMergeBelongAclIns.Parameters[ParamSeq++].Value = (string)(dbdrMergeBelongAcl["SGroupSID"].ToString());
-                                    dbcmdMergeBelongAclIns.Parameters[ParamSeq++].Value = (string)(dbdrMergeBelongAcl["FGroupDomain"].ToString());
-                                    dbcmdMergeBelongAclIns.Parameters[ParamSeq++].Value = (string)(dbdrMergeBelongAcl["FGroupExp"].ToString());
-                                    dbcmdMergeBelongAclIns.Parameters[ParamSeq++].Value = (string)(dbdrMergeBelongAcl["FGroupSID"].ToString());
+                                    dbcmdMergeBelongAclIns.Parameters[ParamSeq++].Value = dbdrMergeBelongAcl["ShareServer"].ToString();
+                                    dbcmdMergeBelongAclIns.Parameters[ParamSeq++].Value = dbdrMergeBelongAcl["ShareName"].ToString();
+                                    dbcmdMergeBelongAclIns.Parameters[ParamSeq++].Value = dbdrMergeBelongAcl["FolderPath"].ToString();
+                                    dbcmdMergeBelongAclIns.Parameters[ParamSeq++].Value = dbdrMergeBelongAcl["AccountDomain"].ToString();
+                                    dbcmdMergeBelongAclIns.Parameters[ParamSeq++].Value = dbdrMergeBelongAcl["AccountExp"].ToString();
+                                    dbcmdMergeBelongAclIns.Parameters[ParamSeq++].Value = dbdrMergeBelongAcl["AccountSID"].ToString();
+                                    dbcmdMergeBelongAclIns.Parameters[ParamSeq++].Value = dbdrMergeBelongAcl["SGroupDomain"].ToString();
+                                    dbcmdMergeBelongAclIns.Parameters[ParamSeq++].Value = dbdrMergeBelongAcl["SGroupExp"].ToString();
+                                    dbcmdMergeBelongAclIns.Parameters[ParamSeq++].Value = dbdrMergeBelongAcl["SGroupSID"].ToString();
+                                    dbcmdMergeBelongAclIns.Parameters[ParamSeq++].Value = dbdrMergeBelongAcl["FGroupDomain"].ToString();
+                                    dbcmdMergeBelongAclIns.Parameters[ParamSeq++].Value = dbdrMergeBelongAcl["FGroupExp"].ToString();
+                                    dbcmdMergeBelongAclIns.Parameters[ParamSeq++].Value = dbdrMergeBelongAcl["FGroupSID"].ToString();
                                     dbcmdMergeBelongAclIns.Parameters[ParamSeq++].Value = "0";
                                     dbcmdMergeBelongAclIns.Parameters[ParamSeq++].Value = iComplexMask.ToString();
                                     dbcmdMergeBelongAclIns.Parameters[ParamSeq++].Value = "0";
@@ -1245,9 +1244,9 @@ namespace ADFolder
 
                         DbDataReader dbdrAccounts = null;
                         DbDataReader dbdrComplexAcl = null;
-                        string iShareServer = "";
-                        string iShareName = "";
-                        string iFolderPath = "";
+                        string sShareServer = "";
+                        string sShareName = "";
+                        string sFolderPath = "";
                         long iComplexMask = 0;
                         try
                         {
@@ -1257,11 +1256,11 @@ namespace ADFolder
                             // This needs a provider that allows several open readers at once.
                             while (dbdrAccounts.Read())
                             {
-                                dbcmdShareComplexAclCursSel.Parameters[0].Value = (string)(dbdrAccounts["AccountDomain"].ToString());
-                                dbcmdShareComplexAclCursSel.Parameters[1].Value = (string)(dbdrAccounts["AccountExp"].ToString());
-                                dbcmdShareComplexAclCursSel.Parameters[2].Value = (string)(dbdrAccounts["AccountSID"].ToString());
-                                iShareServer = "";
-                                iShareName = "";
+                                dbcmdShareComplexAclCursSel.Parameters[0].Value = dbdrAccounts["AccountDomain"].ToString();
+                                dbcmdShareComplexAclCursSel.Parameters[1].Value = dbdrAccounts["AccountExp"].ToString();
+                                dbcmdShareComplexAclCursSel.Parameters[2].Value = dbdrAccounts["AccountSID"].ToString();
+                                sShareServer = "";
+                                sShareName = "";
                                 iComplexMask = 0;
                                 dbdrComplexAcl = dbcmdShareComplexAclCursSel.ExecuteReader();
                                 while (dbdrComplexAcl.Read())
@@ -1269,16 +1268,16 @@ namespace ADFolder
                                     // The rows must arrive sorted by server and share for this
                                     // grouping to work. The select script must keep that order, or
                                     // one share is split into several rows.
-                                    if (!iShareServer.Equals(dbdrComplexAcl["ShareServer"].ToString()) ||
-                                        !iShareName.Equals(dbdrComplexAcl["ShareName"].ToString()))
+                                    if (!sShareServer.Equals(dbdrComplexAcl["ShareServer"].ToString()) ||
+                                        !sShareName.Equals(dbdrComplexAcl["ShareName"].ToString()))
                                     {
-                                        // An empty iShareServer marks that no group is open yet.
+                                        // An empty sShareServer marks that no group is open yet.
                                         // The first row therefore starts a group without writing
                                         // anything.
-                                        if (!"".Equals(iShareServer))
+                                        if (!"".Equals(sShareServer))
                                         {
                                             dbRegShareComplex(dbcmdShareComplexAclIns,
-                                                                iShareServer, iShareName,
+                                                                sShareServer, sShareName,
                                                                 dbdrAccounts["AccountDomain"].ToString(), dbdrAccounts["AccountExp"].ToString(), dbdrAccounts["AccountSID"].ToString(),
                                                                 iComplexMask, startDate);
                                         }
@@ -1286,8 +1285,8 @@ namespace ADFolder
                                                                 dbdrComplexAcl["AceType"].ToString(),
                                                                 dbdrComplexAcl["AccessMask"].ToString(),
                                                                 dbdrComplexAcl["AceFlags"].ToString());
-                                        iShareServer = dbdrComplexAcl["ShareServer"].ToString();
-                                        iShareName = dbdrComplexAcl["ShareName"].ToString();
+                                        sShareServer = dbdrComplexAcl["ShareServer"].ToString();
+                                        sShareName = dbdrComplexAcl["ShareName"].ToString();
                                     }
                                     else
                                     {
@@ -1304,32 +1303,32 @@ namespace ADFolder
                                 if (0 != iComplexMask)
                                 {
                                     dbRegShareComplex(dbcmdShareComplexAclIns,
-                                                        iShareServer, iShareName,
+                                                        sShareServer, sShareName,
                                                         dbdrAccounts["AccountDomain"].ToString(), dbdrAccounts["AccountExp"].ToString(), dbdrAccounts["AccountSID"].ToString(),
                                                         iComplexMask, startDate);
                                 }
                                 dbdrComplexAcl.Close();
 
-                                dbcmdFolderComplexAclCursSel.Parameters[0].Value = (string)(dbdrAccounts["AccountDomain"].ToString());
-                                dbcmdFolderComplexAclCursSel.Parameters[1].Value = (string)(dbdrAccounts["AccountExp"].ToString());
-                                dbcmdFolderComplexAclCursSel.Parameters[2].Value = (string)(dbdrAccounts["AccountSID"].ToString());
-                                iShareServer = "";
-                                iShareName = "";
-                                iFolderPath = "";
+                                dbcmdFolderComplexAclCursSel.Parameters[0].Value = dbdrAccounts["AccountDomain"].ToString();
+                                dbcmdFolderComplexAclCursSel.Parameters[1].Value = dbdrAccounts["AccountExp"].ToString();
+                                dbcmdFolderComplexAclCursSel.Parameters[2].Value = dbdrAccounts["AccountSID"].ToString();
+                                sShareServer = "";
+                                sShareName = "";
+                                sFolderPath = "";
                                 iComplexMask = 0;
                                 dbdrComplexAcl = dbcmdFolderComplexAclCursSel.ExecuteReader();
                                 while (dbdrComplexAcl.Read())
                                 {
                                     // The grouping here also breaks on FolderPath, so the select
                                     // must order rows by server, share and path.
-                                    if (!iShareServer.Equals(dbdrComplexAcl["ShareServer"].ToString()) ||
-                                        !iShareName.Equals(dbdrComplexAcl["ShareName"].ToString()) ||
-                                        !iFolderPath.Equals(dbdrComplexAcl["FolderPath"].ToString()))
+                                    if (!sShareServer.Equals(dbdrComplexAcl["ShareServer"].ToString()) ||
+                                        !sShareName.Equals(dbdrComplexAcl["ShareName"].ToString()) ||
+                                        !sFolderPath.Equals(dbdrComplexAcl["FolderPath"].ToString()))
                                     {
-                                        if (!"".Equals(iShareServer))
+                                        if (!"".Equals(sShareServer))
                                         {
                                             dbRegFolderComplex(dbcmdFolderComplexAclIns,
-                                                                iShareServer, iShareName, iFolderPath,
+                                                                sShareServer, sShareName, sFolderPath,
                                                                 dbdrAccounts["AccountDomain"].ToString(), dbdrAccounts["AccountExp"].ToString(), dbdrAccounts["AccountSID"].ToString(),
                                                                 iComplexMask, startDate);
                                         }
@@ -1337,9 +1336,9 @@ namespace ADFolder
                                                                 dbdrComplexAcl["AceType"].ToString(),
                                                                 dbdrComplexAcl["AccessMask"].ToString(),
                                                                 dbdrComplexAcl["AceFlags"].ToString());
-                                        iShareServer = dbdrComplexAcl["ShareServer"].ToString();
-                                        iShareName = dbdrComplexAcl["ShareName"].ToString();
-                                        iFolderPath = dbdrComplexAcl["FolderPath"].ToString();
+                                        sShareServer = dbdrComplexAcl["ShareServer"].ToString();
+                                        sShareName = dbdrComplexAcl["ShareName"].ToString();
+                                        sFolderPath = dbdrComplexAcl["FolderPath"].ToString();
                                     }
                                     else
                                     {
@@ -1353,30 +1352,30 @@ namespace ADFolder
                                 if (0 != iComplexMask)
                                 {
                                     dbRegFolderComplex(dbcmdFolderComplexAclIns,
-                                                        iShareServer, iShareName, iFolderPath,
+                                                        sShareServer, sShareName, sFolderPath,
                                                         dbdrAccounts["AccountDomain"].ToString(), dbdrAccounts["AccountExp"].ToString(), dbdrAccounts["AccountSID"].ToString(),
                                                         iComplexMask, startDate);
                                }
                                 dbdrComplexAcl.Close();
 
-                                dbcmdMergeComplexAclCursSel.Parameters[0].Value = (string)(dbdrAccounts["AccountDomain"].ToString());
-                                dbcmdMergeComplexAclCursSel.Parameters[1].Value = (string)(dbdrAccounts["AccountExp"].ToString());
-                                dbcmdMergeComplexAclCursSel.Parameters[2].Value = (string)(dbdrAccounts["AccountSID"].ToString());
-                                iShareServer = "";
-                                iShareName = "";
-                                iFolderPath = "";
+                                dbcmdMergeComplexAclCursSel.Parameters[0].Value = dbdrAccounts["AccountDomain"].ToString();
+                                dbcmdMergeComplexAclCursSel.Parameters[1].Value = dbdrAccounts["AccountExp"].ToString();
+                                dbcmdMergeComplexAclCursSel.Parameters[2].Value = dbdrAccounts["AccountSID"].ToString();
+                                sShareServer = "";
+                                sShareName = "";
+                                sFolderPath = "";
                                 iComplexMask = 0;
                                 dbdrComplexAcl = dbcmdMergeComplexAclCursSel.ExecuteReader();
                                 while (dbdrComplexAcl.Read())
                                 {
-                                    if (!iShareServer.Equals(dbdrComplexAcl["ShareServer"].ToString()) ||
-                                        !iShareName.Equals(dbdrComplexAcl["ShareName"].ToString()) ||
-                                        !iFolderPath.Equals(dbdrComplexAcl["FolderPath"].ToString()))
+                                    if (!sShareServer.Equals(dbdrComplexAcl["ShareServer"].ToString()) ||
+                                        !sShareName.Equals(dbdrComplexAcl["ShareName"].ToString()) ||
+                                        !sFolderPath.Equals(dbdrComplexAcl["FolderPath"].ToString()))
                                     {
-                                        if (!"".Equals(iShareServer))
+                                        if (!"".Equals(sShareServer))
                                         {
                                             dbRegMergeComplex(dbcmdMergeComplexAclIns,
-                                                                iShareServer, iShareName, iFolderPath,
+                                                                sShareServer, sShareName, sFolderPath,
                                                                 dbdrAccounts["AccountDomain"].ToString(), dbdrAccounts["AccountExp"].ToString(), dbdrAccounts["AccountSID"].ToString(),
                                                                 iComplexMask, startDate);
                                         }
@@ -1385,9 +1384,9 @@ namespace ADFolder
                                         // decides the stored mask.
                                         iComplexMask = complexmerge(dbdrComplexAcl["ShareComplex"].ToString(), 
                                                                 dbdrComplexAcl["FolderComplex"].ToString());
-                                        iShareServer = dbdrComplexAcl["ShareServer"].ToString();
-                                        iShareName = dbdrComplexAcl["ShareName"].ToString();
-                                        iFolderPath = dbdrComplexAcl["FolderPath"].ToString();
+                                        sShareServer = dbdrComplexAcl["ShareServer"].ToString();
+                                        sShareName = dbdrComplexAcl["ShareName"].ToString();
+                                        sFolderPath = dbdrComplexAcl["FolderPath"].ToString();
                                     }
                                     else
                                     {
@@ -1398,7 +1397,7 @@ namespace ADFolder
                                 if (0 != iComplexMask)
                                 {
                                     dbRegMergeComplex(dbcmdMergeComplexAclIns,
-                                                        iShareServer, iShareName, iFolderPath,
+                                                        sShareServer, sShareName, sFolderPath,
                                                         dbdrAccounts["AccountDomain"].ToString(), dbdrAccounts["AccountExp"].ToString(), dbdrAccounts["AccountSID"].ToString(),
                                                         iComplexMask, startDate);
                                 }
@@ -1588,7 +1587,7 @@ namespace ADFolder
             catch(InvalidOperationException)
             {
             }
-            string[] parentDesc = NativeMethods.cnvSid2DAcInfo(conServer, OwnerSID);
+            string[] ownerDesc = NativeMethods.cnvSid2DAcInfo(conServer, OwnerSID);
 
             DirectoryInfo myDirInfo;
             DirectorySecurity myAcls;
@@ -1599,8 +1598,8 @@ namespace ADFolder
             dbcmdFoldersIns.Parameters[outcnt++].Value = logicalPath;
             dbcmdFoldersIns.Parameters[outcnt++].Value = parentPath;
             dbcmdFoldersIns.Parameters[outcnt++].Value = folderName;
-            dbcmdFoldersIns.Parameters[outcnt++].Value = parentDesc[0];
-            dbcmdFoldersIns.Parameters[outcnt++].Value = parentDesc[1];
+            dbcmdFoldersIns.Parameters[outcnt++].Value = ownerDesc[0];
+            dbcmdFoldersIns.Parameters[outcnt++].Value = ownerDesc[1];
             dbcmdFoldersIns.Parameters[outcnt++].Value = startDate.ToString();
             rcnt += dbcmdFoldersIns.ExecuteNonQuery();
 
