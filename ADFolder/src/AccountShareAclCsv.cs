@@ -1,6 +1,4 @@
-using System.Windows.Forms;
 using static ADFolder.ADFolderStore;
-using System.Data.Common;
 
 namespace ADFolder
 {
@@ -10,8 +8,8 @@ namespace ADFolder
 	/// </summary>
 	internal class AccountShareAclCsv : CsvViewBase
 	{
-		public AccountShareAclCsv(string sFolderPath, bool bExpand, bool bCompax)
-			: base(sFolderPath, bExpand, bCompax)
+		public AccountShareAclCsv(string sAccountPath, bool bExpand, bool bCompax)
+			: base(sAccountPath, bExpand, bCompax)
 		{
 		}
 		public override string sHeader

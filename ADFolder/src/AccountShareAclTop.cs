@@ -1,5 +1,3 @@
-using System;
-using System.Data.Common;
 using static ADFolder.ADFolderStore;
 
 namespace ADFolder

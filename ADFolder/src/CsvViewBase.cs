@@ -1,8 +1,5 @@
-using System;
-using System.Text;
 using System.Windows.Forms;
 using System.Data.Common;
-using System.IO;
 
 namespace ADFolder
 {
@@ -47,16 +44,16 @@ namespace ADFolder
 				DbCommand cmd = conn.CreateCommand(); 
 
 				string SQLstr = this.sSql;
-				string myparams = "";
+				string sSqlText = "";
 				// Each '$' in the query text marks a parameter slot. For "a$b$c" the loop builds
 				// "@p0a@p1b@p2c", and cutting "@p0" leaves "a@p1b@p2c".
 				string[] splstr = SQLstr.Split('$');
 				for (int i = 0; i < splstr.Length; i++)
 				{
-					myparams += string.Format("@p{0}{1}", i, splstr[i]);
+					sSqlText += string.Format("@p{0}{1}", i, splstr[i]);
 				}
-				myparams = myparams.Substring("@p0".Length);
-				cmd.CommandText = myparams;
+				sSqlText = sSqlText.Substring("@p0".Length);
+				cmd.CommandText = sSqlText;
 
 				if (0 <= SQLstr.IndexOf("$"))
 				{
@@ -71,24 +68,24 @@ namespace ADFolder
 							cmd.Parameters.Add(p1);
 							break;
 						case 2:
-							string[] ss2 = this._sPath.Split('\\');
-							DbParameter p2 = cmd.CreateParameter();
-							p2.ParameterName = "p1"; p2.Value = ss2[2];
-							cmd.Parameters.Add(p2);
+							string[] sPathParts2 = this._sPath.Split('\\');
+							DbParameter p21 = cmd.CreateParameter();
+							p21.ParameterName = "p1"; p21.Value = sPathParts2[2];
+							cmd.Parameters.Add(p21);
 							DbParameter p22 = cmd.CreateParameter();
-							p22.ParameterName = "p2"; p22.Value = ss2[3];
+							p22.ParameterName = "p2"; p22.Value = sPathParts2[3];
 							cmd.Parameters.Add(p22);
 							break;
 						case 3:
-							string[] ss3 = this._sPath.Split('\\');
-							DbParameter p3 = cmd.CreateParameter();
-							p3.ParameterName = "p1"; p3.Value = ss3[0];
-							cmd.Parameters.Add(p3);
+							string[] sPathParts3 = this._sPath.Split('\\');
+							DbParameter p31 = cmd.CreateParameter();
+							p31.ParameterName = "p1"; p31.Value = sPathParts3[0];
+							cmd.Parameters.Add(p31);
 							DbParameter p32 = cmd.CreateParameter();
-							p32.ParameterName = "p2"; p32.Value = ss3[1];
+							p32.ParameterName = "p2"; p32.Value = sPathParts3[1];
 							cmd.Parameters.Add(p32);
 							DbParameter p33 = cmd.CreateParameter();
-							p33.ParameterName = "p3"; p33.Value = ss3[2];
+							p33.ParameterName = "p3"; p33.Value = sPathParts3[2];
 							cmd.Parameters.Add(p33);
 							break;
 					}

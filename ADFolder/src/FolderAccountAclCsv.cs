@@ -1,6 +1,4 @@
-using System.Windows.Forms;
 using static ADFolder.ADFolderStore;
-using System.Data.Common;
 
 namespace ADFolder
 {

@@ -1,6 +1,4 @@
-using System.Windows.Forms;
 using static ADFolder.ADFolderStore;
-using System.Data.Common;
 
 namespace ADFolder
 {
@@ -10,8 +8,8 @@ namespace ADFolder
 	/// </summary>
 	internal class ShareAccountAclCsv : CsvViewBase
 	{
-		public ShareAccountAclCsv(string sFolderPath, bool bExpand, bool bCompax, bool bRcc) : 
-			base(sFolderPath, bExpand, bCompax, bRcc)
+		public ShareAccountAclCsv(string sSharePath, bool bExpand, bool bCompax, bool bRcc) : 
+			base(sSharePath, bExpand, bCompax, bRcc)
 		{
 		}
 		public override string sHeader

@@ -635,7 +635,7 @@ namespace ADFolder
     /// </summary>
     internal class ShareAccountAclExpand : TreeViewBase
     {
-        internal ShareAccountAclExpand(string sSharePath) : base(sSharePath) { }
+        internal ShareAccountAclExpand(string sAccountPath) : base(sAccountPath) { }
         internal override string sSql
         {
             get
