@@ -3,8 +3,6 @@ using System;
 using System.IO;
 using System.Reflection;
 
-using System.Data.Common;
-
 namespace ADFolder
 {
     public class ADFolderStore
@@ -1779,7 +1777,7 @@ namespace ADFolder
 
                         return sSelect;
                     } else {
-                        string _sSelect =
+                        string sSelect =
                            "SELECT xx.[FolderPath], '\\\\\\\\\\'" + scriptCmd_Strcat + "'AccountName'" + scriptCmd_Strcat + "'\\\\\\\\\\',bl.[AccountDomain]" + scriptCmd_Strcat + "'\\'" + scriptCmd_Strcat
                          + scriptCmd_IsNull + "(bl.[AccountExp],'')" + scriptCmd_Strcat + "'\\'" + scriptCmd_Strcat + "bl.[AccountSID]"
                          + scriptCmd_Strcat + "'\\'" + scriptCmd_Strcat + scriptCmd_IsNull + "(ac.[AccountName],''), ac.[FullName]"
@@ -1807,10 +1805,10 @@ namespace ADFolder
                           +  "  , xx.[AceType], xx.[AccessMask] ,xx.[AceFlags]"
                         ;
 
-                        return _sSelect;
+                        return sSelect;
                     }
                 } else {
-                    string _sSelect =
+                    string sSelect =
                        "SELECT xx.[FolderPath], '\\\\\\\\\\'" + scriptCmd_Strcat + "'AccountName'" + scriptCmd_Strcat + "'\\\\\\\\\\',xx.[ShareServer]" + scriptCmd_Strcat + "'\\'" + scriptCmd_Strcat 
                      + scriptCmd_IsNull + "(xx.[AccountExp],'')" + scriptCmd_Strcat + "'\\'" + scriptCmd_Strcat + "xx.[AccountSID]"
                      + scriptCmd_Strcat + "'\\'" + scriptCmd_Strcat + scriptCmd_IsNull + "(ac.[AccountName],''), ac.[FullName]"
@@ -1827,7 +1825,7 @@ namespace ADFolder
                       +  "  , xx.[AceType], xx.[AccessMask] ,xx.[AceFlags]"
                     ;
 
-                    return _sSelect;
+                    return sSelect;
                 }
             }
 

@@ -182,7 +182,7 @@ namespace ADFolder
 
         public static string cnvSubAclCaclsType(string sAceType)
         {
-            ulong ulAceType = (ulong)ulong.Parse(sAceType);
+            ulong ulAceType = ulong.Parse(sAceType);
 
             switch (ulAceType)
             {
@@ -197,7 +197,7 @@ namespace ADFolder
 
         public static string cnvSubAclCaclsMask(string sAccessMask)
         {
-            ulong ulAccessMask = (ulong)ulong.Parse(sAccessMask);
+            ulong ulAccessMask = ulong.Parse(sAccessMask);
 
             switch (ulAccessMask)
             {
@@ -272,31 +272,31 @@ namespace ADFolder
             // このフォルダ 		-- 8     
             // サブフォルダ 		-- 1
             // ファイル 			-- 2
-            ulong ulAceFlags = (ulong)ulong.Parse(sAceFlags);
-            string sCableFlags ="";
+            ulong ulAceFlags = ulong.Parse(sAceFlags);
+            string sCaclsFlags ="";
 
             if (0 != (16 & ulAceFlags))
             {
-                sCableFlags = sCableFlags + " (継承)";
+                sCaclsFlags = sCaclsFlags + " (継承)";
             }
             if (0 == (8 & ulAceFlags))
             {
-                sCableFlags = sCableFlags + " このフォルダ";
+                sCaclsFlags = sCaclsFlags + " このフォルダ";
             }
             if (0 != (1 & ulAceFlags))
             {
-                sCableFlags = sCableFlags + " サブフォルダ";
+                sCaclsFlags = sCaclsFlags + " サブフォルダ";
             }
             if (0 != (2 & ulAceFlags))
             {
-                sCableFlags = sCableFlags + " ファイル";
+                sCaclsFlags = sCaclsFlags + " ファイル";
             }
             if (0 != (4 & ulAceFlags))
             {
-                sCableFlags = sCableFlags + " (終端)";
+                sCaclsFlags = sCaclsFlags + " (終端)";
             }
 
-            return sCableFlags;
+            return sCaclsFlags;
         }
     
         public static string cnvComplexAcls(string sComplexAcls)

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
 using System.Globalization;
-using System.Security.AccessControl;
 
 namespace ADFolder
 {
@@ -268,21 +267,21 @@ namespace ADFolder
                 // no " : " is used whole.
                 int iSign = (e.Node.Text + " : ").IndexOf(" : ", System.StringComparison.CurrentCulture);
                 string sTargetPath = e.Node.Name;
-                string[] sParthS = sTargetPath.Split('/');
+                string[] sPathParts = sTargetPath.Split('/');
 
-                string sAcountDisp;
+                string sAccountDisp;
                 // フォルダの場合
-                if (2 >= sParthS.Length || sParthS[0].Equals(sParthS[2], System.StringComparison.CurrentCulture))
+                if (2 >= sPathParts.Length || sPathParts[0].Equals(sPathParts[2], System.StringComparison.CurrentCulture))
                 {
-                    sAcountDisp = e.Node.Text.Substring(0, iSign);
+                    sAccountDisp = e.Node.Text.Substring(0, iSign);
                 }
                 // サブフォルダの場合
                 else
                 {
                     // For a subfolder entry the third Name part is shown in brackets, e.g. "Admins
                     // (Sub)".
-                    sAcountDisp = string.Format(CultureInfo.CurrentCulture, "{0} ({1})"
-                                                , e.Node.Text.Substring(0, iSign), sParthS[2]);
+                    sAccountDisp = string.Format(CultureInfo.CurrentCulture, "{0} ({1})"
+                                                , e.Node.Text.Substring(0, iSign), sPathParts[2]);
                 }
 
                 // The account is read from the top-level node, because child nodes of an expanded
@@ -295,7 +294,7 @@ namespace ADFolder
                 }
                 string sUser = oNode.Name.Split('/')[1];
                 FormAclDetail MyForm = new FormAclDetail();
-                MyForm.SetFormArgs(sAcountDisp, textFolderPath.Text, sUser);
+                MyForm.SetFormArgs(sAccountDisp, textFolderPath.Text, sUser);
                 MyForm.ShowDialog(this);
 
             }
@@ -417,7 +416,7 @@ namespace ADFolder
             // フォーカスをあわせておく
             e.Node.TreeView.SelectedNode = e.Node;
             //========== クラス生成
-            AccountTreeExpand tree = new AccountTreeExpand((e.Node.Name));
+            AccountTreeExpand tree = new AccountTreeExpand(e.Node.Name);
 
             try
             {
@@ -495,17 +494,17 @@ namespace ADFolder
                 // The Name is split on '/'. Part 0 is the folder path, part 1 the account and part
                 // 2, when present, the subfolder.
                 string sTargetPath = e.Node.Name;
-                string[] sParthS = sTargetPath.Split('/');
+                string[] sPathParts = sTargetPath.Split('/');
                 string sFolderDisp;
                 // フォルダの場合
-                if (2 >= sParthS.Length || textAccountName.Text.StartsWith(sParthS[2], System.StringComparison.CurrentCulture))
+                if (2 >= sPathParts.Length || textAccountName.Text.StartsWith(sPathParts[2], System.StringComparison.CurrentCulture))
                 {
                     sFolderDisp = textAccountName.Text;
                 }
                 // サブフォルダの場合
                 else
                 {
-                    sFolderDisp = string.Format(CultureInfo.CurrentCulture, "{0} ({1})", textAccountName.Text, sParthS[2]);
+                    sFolderDisp = string.Format(CultureInfo.CurrentCulture, "{0} ({1})", textAccountName.Text, sPathParts[2]);
                 }
                 TreeNode oNode = e.Node;
                 // Unlike the folder side, the account is taken from the clicked node itself, not
