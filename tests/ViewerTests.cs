@@ -185,7 +185,7 @@ namespace ADFolder.Tests
         }
 
         [Fact]
-        public void Issue9_EmptyDatabaseIsReportedAsMyException()
+        public void EmptyDatabaseIsReportedAsMyException()
         {
             TestData.Seed();
             File.Delete(Path.Combine(Path.GetDirectoryName(typeof(ADFolderStore).Assembly.Location), "ADFolder.db"));
@@ -199,7 +199,7 @@ namespace ADFolder.Tests
         }
 
         [Fact]
-        public void Issue9_InitsDropsTheCachedDomainName()
+        public void InitsDropsTheCachedDomainName()
         {
             TestData.Seed();
             ADFolderUtil.inits();
